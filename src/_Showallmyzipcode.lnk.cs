@@ -311,6 +311,16 @@ public class myZipCompressor
         {
             System.Windows.Forms.MessageBox.Show("Error: You must provide parameters for MyGZIP.");
         }
+        finally
+        {
+            // Releases the target after a failure that was already reported; a second flush
+            // error on a full disk is that same failure.
+            if (fileTargetStream != null)
+            {
+                try { fileTargetStream.Close(); }
+                catch (IOException) { }
+            }
+        }
     }
 
     public void DeflateDECOMpress(byte[] buffer)
@@ -335,12 +345,16 @@ public class myZipCompressor
             ms.Position = 0;
 
             zipStream = new System.IO.Compression.DeflateStream(ms, System.IO.Compression.CompressionMode.Decompress);
-            // The scratch buffer holds 1,000,000 bytes, so data that inflates to more than that
-            // cannot be taken in full by this method.
+            // The scratch buffer takes up to 1,000,000 bytes a read and is refilled from its start.
             decompressedBytes = new byte[1000000];
             // Inflates the whole buffer once only to learn the decompressed length; the bytes
             // gathered here are not the ones written out.
-            numBytesRead = ReadAllBytesFromDeflateStream(zipStream, decompressedBytes);
+            int bytesRead;
+            numBytesRead = 0;
+            while ((bytesRead = zipStream.Read(decompressedBytes, 0, decompressedBytes.Length)) > 0)
+            {
+                numBytesRead += bytesRead;
+            }
             // Rewinding lets a second DeflateStream inflate the same compressed bytes from the
             // start, now into a buffer of exactly the length just found.
             ms.Position = 0;
@@ -349,7 +363,12 @@ public class myZipCompressor
             decompressedzipStream =
                 new System.IO.Compression.DeflateStream(ms, System.IO.Compression.CompressionMode.Decompress);
             fileBytes = new byte[numBytesRead];
-            decompressedzipStream.Read(fileBytes, 0, numBytesRead);
+            int offset = 0;
+            while (offset < numBytesRead &&
+                (bytesRead = decompressedzipStream.Read(fileBytes, offset, numBytesRead - offset)) > 0)
+            {
+                offset += bytesRead;
+            }
             decompressedzipStream.Flush();
 
             fileTargetStream.Write(fileBytes, 0, fileBytes.Length);
@@ -406,6 +425,16 @@ public class myZipCompressor
         {
             System.Windows.Forms.MessageBox.Show("Error: You must provide parameters for MyGZIP.");
         }
+        finally
+        {
+            // Releases the target after a failure that was already reported; a second flush
+            // error on a full disk is that same failure.
+            if (fileTargetStream != null)
+            {
+                try { fileTargetStream.Close(); }
+                catch (IOException) { }
+            }
+        }
     }
 
     public void DeflateDECOMpress()
@@ -444,12 +473,16 @@ public class myZipCompressor
             ms.Position = 0;
 
             zipStream = new System.IO.Compression.DeflateStream(ms, System.IO.Compression.CompressionMode.Decompress);
-            // The scratch buffer holds 1,000,000 bytes, so a source file that inflates to more
-            // than that cannot be taken in full by this method.
+            // The scratch buffer takes up to 1,000,000 bytes a read and is refilled from its start.
             decompressedBytes = new byte[1000000];
             // Inflates the whole file once only to learn the decompressed length; the second pass
             // below inflates it again to produce the bytes that get written.
-            numBytesRead = ReadAllBytesFromDeflateStream(zipStream, decompressedBytes);
+            int bytesRead;
+            numBytesRead = 0;
+            while ((bytesRead = zipStream.Read(decompressedBytes, 0, decompressedBytes.Length)) > 0)
+            {
+                numBytesRead += bytesRead;
+            }
             // Rewinding lets a second DeflateStream inflate the same compressed bytes from the
             // start.
             ms.Position = 0;
@@ -458,7 +491,12 @@ public class myZipCompressor
             decompressedzipStream =
                 new System.IO.Compression.DeflateStream(ms, System.IO.Compression.CompressionMode.Decompress);
             fileBytes = new byte[numBytesRead];
-            decompressedzipStream.Read(fileBytes, 0, numBytesRead);
+            int offset = 0;
+            while (offset < numBytesRead &&
+                (bytesRead = decompressedzipStream.Read(fileBytes, offset, numBytesRead - offset)) > 0)
+            {
+                offset += bytesRead;
+            }
             decompressedzipStream.Flush();
 
             fileTargetStream.Write(fileBytes, 0, fileBytes.Length);
@@ -505,6 +543,16 @@ public class myZipCompressor
         catch (IndexOutOfRangeException)
         {
             System.Windows.Forms.MessageBox.Show("Error: You must provide parameters for MyGZIP.");
+        }
+        finally
+        {
+            // Releases the target after a failure that was already reported; a second flush
+            // error on a full disk is that same failure.
+            if (fileTargetStream != null)
+            {
+                try { fileTargetStream.Close(); }
+                catch (IOException) { }
+            }
         }
     }
 

@@ -39,7 +39,8 @@ public class myZipCompressorTests : IDisposable
     [Fact]
     public void CompressedFileIsSmallerAndDecompressesToTheSameBytes()
     {
-        byte[] original = Sample(5000);
+        // Inflates to more than the 1,000,000 bytes that one read takes.
+        byte[] original = Sample(1100000);
         string source = WriteSample("a.bin", original);
 
         new myZipCompressor(source, PathOf("a.deflate")).DeflateCompress();
@@ -53,7 +54,7 @@ public class myZipCompressorTests : IDisposable
     [Fact]
     public void BufferCompressesAndDecompressesIntoTheTargetFile()
     {
-        byte[] original = Sample(3000);
+        byte[] original = Sample(1100000);
         myZipCompressor zip = new myZipCompressor(null, PathOf("b.out"));
 
         byte[] compressed = zip.DeflateCompress(original);
