@@ -714,12 +714,10 @@ public class myZipCompressor
     public byte get_chSum(bool what)
     {
         byte result;
-        byte[] tempArr; ;
+        byte[] tempArr;
         int i;
         FileStream fileSourceStream = null;
         string myfilename = null;
-        fileSourceStream = null;
-        tempArr = null;
         if (what) { myfilename = filename; }
         else { myfilename = outfilename; }
         fileSourceStream = new FileStream(myfilename, FileMode.Open, FileAccess.Read, FileShare.Read);
@@ -783,11 +781,9 @@ public class myZipCompressor
     {
         int i;
         byte result;
-        byte[] tempArr; ;
+        byte[] tempArr;
         FileStream fileSourceStream = null;
         string myfilename = null;
-        fileSourceStream = null;
-        tempArr = null;
         if (what) { myfilename = filename; }
         else { myfilename = outfilename; }
         fileSourceStream = new FileStream(myfilename, FileMode.Open, FileAccess.Read, FileShare.Read);
@@ -810,7 +806,6 @@ public class myZipCompressor
 
     static public int get_pos_ch_byte()
     {
-        int result = ChSumByteNumber;
-        return result;
+        return ChSumByteNumber;
     }
 }
