@@ -11,8 +11,8 @@ public class myZipCompressor
     private byte chSumoutfilename;
     private string outfilename, filename;
     /// <summary>
-    /// Fixed position of the checksum byte, shared by the checksum-skipping sum and
-    /// get_pos_ch_byte.
+    /// Fixed position of the checksum byte, shared by the checksum-skipping sum,
+    /// get_pos_ch_byte and the insert and remove of the file checksum.
     /// </summary>
     private static int ChSumByteNumber = 43;
     public myZipCompressor(string _filename, string _outfilename)
@@ -611,12 +611,12 @@ public class myZipCompressor
         int chsumb = 0;
         if (what) { chsumb = chSumfilename; }
         else { chsumb = chSumoutfilename; }
-        for (i = 0; i < 43; i++)
+        for (i = 0; i < ChSumByteNumber; i++)
         {
             tempByteArr[i] = inArr[i];
         }
-        tempByteArr[43] = (byte)chsumb;
-        for (i = 44; i < tempByteArr.Length; i++)
+        tempByteArr[ChSumByteNumber] = (byte)chsumb;
+        for (i = (ChSumByteNumber + 1); i < tempByteArr.Length; i++)
         {
             tempByteArr[i] = inArr[i - 1];
         }
@@ -664,11 +664,11 @@ public class myZipCompressor
         int i;
         byte[] tempByteArr = null;
         tempByteArr = new byte[inArr.Length - 1];
-        for (i = 0; i < 43; i++)
+        for (i = 0; i < ChSumByteNumber; i++)
         {
             tempByteArr[i] = inArr[i];
         }
-        for (i = 43; i < tempByteArr.Length; i++)
+        for (i = ChSumByteNumber; i < tempByteArr.Length; i++)
         {
             tempByteArr[i] = inArr[i + 1];
         }
