@@ -359,7 +359,7 @@ public class myZipCompressor
             // start, now into a buffer of exactly the length just found.
             ms.Position = 0;
 
-            // The decompressed content is in the variable decompressedBytes
+            // The decompressed content goes into the variable fileBytes
             decompressedzipStream =
                 new System.IO.Compression.DeflateStream(ms, System.IO.Compression.CompressionMode.Decompress);
             fileBytes = new byte[numBytesRead];
@@ -487,7 +487,7 @@ public class myZipCompressor
             // start.
             ms.Position = 0;
 
-            // The decompressed content is in the variable decompressedBytes
+            // The decompressed content goes into the variable fileBytes
             decompressedzipStream =
                 new System.IO.Compression.DeflateStream(ms, System.IO.Compression.CompressionMode.Decompress);
             fileBytes = new byte[numBytesRead];

@@ -24,7 +24,7 @@ public class myZipCompressorTests : IDisposable
         return Path.Combine(dir, name);
     }
 
-    // A few thousand bytes with repeats, so deflate has something to shrink.
+    // Bytes with repeats, so deflate has something to shrink.
     private static byte[] Sample(int length)
     {
         return Enumerable.Range(0, length).Select(i => (byte)(i * i % 97 + i / 500)).ToArray();
